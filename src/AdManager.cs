@@ -1,0 +1,107 @@
+using UnityEngine;
+using LitJson;
+using com.apptutti.ad;
+
+public class AdManager : MonoBehaviour {
+
+    public static AdManager Instance { get; private set; }
+
+    public static int displayStatus = 0;
+    private bool isInit = false;
+
+    /// <summary>
+    /// Survives scene loads. Instance keeps the first AdManager, and a later copy never replaces
+    /// it.
+    /// </summary>
+    private void Awake() {
+        DontDestroyOnLoad(this.gameObject);
+
+        if (Instance == null)
+            Instance = this;
+    }
+    private void Start() {
+        if (!isInit) {
+            // The object's name is passed to the SDK. isInit limits this to one call per instance.
+            SuperSDK.getInstance().initAd(name);
+            isInit = true;
+        }
+    }
+
+    /// <summary>
+    /// int.TryParse writes 0 when "type" is not an integer, so displayStatus is 0 after a failed
+    /// parse and unchanged after a failed init.
+    /// </summary>
+    private void FzInitResult(string json) {
+        JsonData zitem = JsonMapper.ToObject(json);
+
+        string strs = (string)zitem["result"];
+        if (!strs.Equals("success")) {
+            Debug.Log("init fail");
+            return;
+        }
+
+        {
+            string str = (string)zitem["type"];
+            if (int.TryParse(str, out displayStatus)) {
+                Debug.Log("displayStatus = " + displayStatus);
+            }
+        }
+    }
+    public void ShowAd() {
+        SuperSDK.getInstance().instl(this.transform.name);
+    }
+
+    public void ShowBanner()
+    {
+
+    }
+    public void HideBanner()
+    {
+
+    }
+
+
+    private void FzInertADResult(string json) {
+        JsonData zitem = JsonMapper.ToObject(json);
+
+        // Here "result" is read as a bool, while the init result is read as a string.
+        bool strs = (bool)zitem["result"];
+        if (!strs) {
+            Debug.Log("show inert fail");
+            return;
+        }
+
+        {
+            string str = (string)zitem["state"];
+            Debug.Log("show inert :" + str);
+        }
+    }
+    private void FzVideoADResult(string json) {
+        JsonData zitem = JsonMapper.ToObject(json);
+
+        bool strs = (bool)zitem["result"];
+        if (!strs) {
+            Debug.Log("show video fail");
+            return;
+        }
+
+        {
+            string str = (string)zitem["state"];
+            Debug.Log("show video :" + str);
+        }
+    }
+    private void FzBannerADResult(string json) {
+        JsonData zitem = JsonMapper.ToObject(json);
+
+        bool strs = (bool)zitem["result"];
+        if (!strs) {
+            Debug.Log("show banner fail");
+            return;
+        }
+
+        {
+            string str = (string)zitem["state"];
+            Debug.Log("show banner :" + str);
+        }
+    }
+}
