@@ -67,6 +67,18 @@ public class CarScript : MonoBehaviour
         FindObjectOfType<CameraManager>().FixCameraDistance();
     }
 
+    /// <summary>
+    /// The car shop point pauses the game and asks whether to go to the shop.
+    /// </summary>
+    public void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "CarShop")
+        {
+            GameMenu.PauseGame(true);
+            GameMenu.ShowPanel("CarShopPanel");
+        }
+    }
+
     public void StopTruck()
     {
         StartCoroutine("StartStopTruck");
