@@ -248,6 +248,7 @@ public class CarShopSceneScript : MonoBehaviour
     {
         ClickSound.Click();
 
+        playerMoney = GameSaver.LoadPlayerMoney();
         GameSaver.SavePlayer(playerMoney, player[1], c);
         GameSaver.SaveContinue(pContinue);
 

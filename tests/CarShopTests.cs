@@ -54,6 +54,10 @@ public class CarShopTests : GameTest
         Assert.False(Active("RewardSuccess"));
         Run("ad show", "click BtnRew");
         Assert.True(Active("RewardFail"));
+
+        Run("click ButtonBuy", "click ButtonClose", "ad click", "click BtnRew", "click ButtonPlay");
+        Assert.Equal("MainLevel", Application.loadedLevelName);
+        Assert.Equal("10000", Text("Money"));
     }
 
     [Fact]
