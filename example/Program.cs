@@ -310,7 +310,7 @@ public static class Program
         Btn(g.mapCanvas, "ButtonMapX", g);
 
         var camera = Obj("MainCamera");
-        camera.AddComponent<RCCCarCamera>();
+        camera.AddComponent<RCCCarCamera>().distance = 8f;
         camera.AddComponent<CameraManager>();
         var mapCamera = Obj("MapCamera");
         mapCamera.AddComponent<Camera>();
