@@ -107,10 +107,11 @@ public static class Program
         }
         for (int i = 0; i < frames || Engine.loading; i++)
             Engine.Frame();
-        foreach (var p in Snapshot())
+        var after = Snapshot();
+        foreach (var p in after)
             if (!before.TryGetValue(p.Key, out var v) || v != p.Value)
                 Console.WriteLine("  " + p.Key + (p.Value == "" ? "" : ": " + p.Value));
-        foreach (var k in before.Keys.Except(Snapshot().Keys))
+        foreach (var k in before.Keys.Except(after.Keys))
             Console.WriteLine("  gone: " + k);
         return !SuperSDK.exited;
     }

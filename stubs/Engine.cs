@@ -78,8 +78,8 @@ namespace UnityEngine
             for (int i = destroyQueue.Count - 1; i >= 0; i--)
             {
                 var (target, left) = destroyQueue[i];
-                destroyQueue[i] = (target, left - Time.deltaTime);
-                if (left - Time.deltaTime <= 0f)
+                destroyQueue[i] = (target, left -= Time.deltaTime);
+                if (left <= 0f)
                 {
                     destroyQueue.RemoveAt(i);
                     target.DestroyNow();
