@@ -10,14 +10,17 @@ public class AdManager : MonoBehaviour {
     private bool isInit = false;
 
     /// <summary>
-    /// Survives scene loads. Instance keeps the first AdManager, and a later copy never replaces
-    /// it.
+    /// Survives scene loads. Instance keeps the first AdManager; a later copy, from the menu loaded
+    /// again, destroys itself.
     /// </summary>
     private void Awake() {
+        if (Instance != null) {
+            Destroy(this.gameObject);
+            return;
+        }
         DontDestroyOnLoad(this.gameObject);
 
-        if (Instance == null)
-            Instance = this;
+        Instance = this;
     }
     private void Start() {
         if (!isInit) {

@@ -138,6 +138,7 @@ public class LevelTests : GameTest
         Level();
         Run("drive Depot0");
         Assert.Equal(0, Ads("AdManager"));
+        Restart();
         Level("2");
         Run("drive Depot0");
         Assert.Equal(1, Ads("AdManager"));

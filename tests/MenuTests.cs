@@ -98,12 +98,12 @@ public class MenuTests : GameTest
         Load("MenuScene");
         Assert.Equal(1, Ads("MenuSceneAd"));
 
-        SuperSDK.initType = "3";
-        Load("MenuScene");
+        Restart();
+        Start("3");
         Load("MenuScene");
         Load("MenuScene");
         Assert.Equal(3, AdManager.displayStatus);
-        Assert.Equal(4, Ads("MenuSceneAd"));
+        Assert.Equal(3, Ads("MenuSceneAd"));
     }
 
     [Fact]
