@@ -35,19 +35,17 @@ public class AdManager : MonoBehaviour {
     /// parse and unchanged after a failed init.
     /// </summary>
     private void FzInitResult(string json) {
-        JsonData zitem = JsonMapper.ToObject(json);
+        JsonData jsonData = JsonMapper.ToObject(json);
 
-        string strs = (string)zitem["result"];
-        if (!strs.Equals("success")) {
+        string result = (string)jsonData["result"];
+        if (!result.Equals("success")) {
             Debug.Log("init fail");
             return;
         }
 
-        {
-            string str = (string)zitem["type"];
-            if (int.TryParse(str, out displayStatus)) {
-                Debug.Log("displayStatus = " + displayStatus);
-            }
+        string type = (string)jsonData["type"];
+        if (int.TryParse(type, out displayStatus)) {
+            Debug.Log("displayStatus = " + displayStatus);
         }
     }
     public void ShowAd() {
@@ -65,46 +63,40 @@ public class AdManager : MonoBehaviour {
 
 
     private void FzInertADResult(string json) {
-        JsonData zitem = JsonMapper.ToObject(json);
+        JsonData jsonData = JsonMapper.ToObject(json);
 
         // Here "result" is read as a bool, while the init result is read as a string.
-        bool strs = (bool)zitem["result"];
-        if (!strs) {
+        bool result = (bool)jsonData["result"];
+        if (!result) {
             Debug.Log("show inert fail");
             return;
         }
 
-        {
-            string str = (string)zitem["state"];
-            Debug.Log("show inert :" + str);
-        }
+        string state = (string)jsonData["state"];
+        Debug.Log("show inert :" + state);
     }
     private void FzVideoADResult(string json) {
-        JsonData zitem = JsonMapper.ToObject(json);
+        JsonData jsonData = JsonMapper.ToObject(json);
 
-        bool strs = (bool)zitem["result"];
-        if (!strs) {
+        bool result = (bool)jsonData["result"];
+        if (!result) {
             Debug.Log("show video fail");
             return;
         }
 
-        {
-            string str = (string)zitem["state"];
-            Debug.Log("show video :" + str);
-        }
+        string state = (string)jsonData["state"];
+        Debug.Log("show video :" + state);
     }
     private void FzBannerADResult(string json) {
-        JsonData zitem = JsonMapper.ToObject(json);
+        JsonData jsonData = JsonMapper.ToObject(json);
 
-        bool strs = (bool)zitem["result"];
-        if (!strs) {
+        bool result = (bool)jsonData["result"];
+        if (!result) {
             Debug.Log("show banner fail");
             return;
         }
 
-        {
-            string str = (string)zitem["state"];
-            Debug.Log("show banner :" + str);
-        }
+        string state = (string)jsonData["state"];
+        Debug.Log("show banner :" + state);
     }
 }

@@ -192,10 +192,10 @@ public class CarShopSceneScript : MonoBehaviour
 
     private void FzInertADResult(string json)
     {
-        JsonData zitem = JsonMapper.ToObject(json);
+        JsonData jsonData = JsonMapper.ToObject(json);
 
-        bool result = (bool)zitem["result"];
-        string state = (string)zitem["state"];
+        bool result = (bool)jsonData["result"];
+        string state = (string)jsonData["state"];
         Debug.Log(state);
 
         // Only a true result with state "click" grants 2000 coins. Money is read from the save,
