@@ -12,29 +12,29 @@ public class Localization : MonoBehaviour
     /// -1 means read the language from saved settings. Otherwise 0 picks eng, 1 rus, 2 deu and 3
     /// cn.
     /// </summary>
-    public static int cgl = 3;
+    public static int cLanguage = 3;
 
     public void OnEnable() {
 
-        if (cgl == -1)
+        if (cLanguage == -1)
         {
-            cgl = GameSaver.LoadSettings()[0];
+            cLanguage = GameSaver.LoadSettings()[0];
         }
 
 
-        if (cgl == 0)
+        if (cLanguage == 0)
         {
             gameObject.GetComponent<Text>().text = eng;
         }
-        if (cgl == 1)
+        if (cLanguage == 1)
         {
             gameObject.GetComponent<Text>().text = rus;
         }
-        if (cgl == 2)
+        if (cLanguage == 2)
         {
             gameObject.GetComponent<Text>().text = deu;
         }
-        if (cgl == 3)
+        if (cLanguage == 3)
         {
             gameObject.GetComponent<Text>().text = cn;
         }

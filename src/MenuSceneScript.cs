@@ -88,7 +88,7 @@ public class MenuSceneScript : MonoBehaviour
 
         // Music steps 0 to 10 map to volume 0 to 1.
         GameObject.Find("music").GetComponent<AudioSource>().volume = 0.1f * cMusic;
-		Localization.cgl=cLanguage;
+		Localization.cLanguage=cLanguage;
     }
     public void SetSettings()
     {
@@ -182,7 +182,7 @@ public class MenuSceneScript : MonoBehaviour
         ClickSound.Click();
         GameSaver.SaveSettings(cLanguage, cControls, cMusic);
         GameObject.Find("music").GetComponent<AudioSource>().volume = 0.1f * cMusic;
-		Localization.cgl=cLanguage;
+		Localization.cLanguage=cLanguage;
         // Reloading the menu lets Localization components apply the new language.
         LevelLoader.LoadLevel("MenuScene");
     }

@@ -35,7 +35,7 @@ public abstract class GameTest : IDisposable
         typeof(AdManager).GetProperty("Instance").SetValue(null, null);
         AdManager.displayStatus = 0;
         MenuSceneAd.isShow = false;
-        Localization.cgl = 3;
+        Localization.cLanguage = 3;
         Time.timeScale = 1f;
         AudioListener.pause = false;
         SuperSDK.adState = "show";
