@@ -5,7 +5,7 @@ public class MapCameraScript : MonoBehaviour
 	public void Start () 
 	{
         gameObject.GetComponent<Camera>().orthographicSize = 1035;
-        GameObject.Find("mapPlayer").gameObject.transform.localScale=new Vector3(150, 150, 150);
+        GameObject.Find("mapPlayer").transform.localScale=new Vector3(150, 150, 150);
 	}
 
 	private void Update () 

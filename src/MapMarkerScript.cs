@@ -33,7 +33,7 @@ public class MapMarkerScript : MonoBehaviour
 		// Dividing by the marker's own scale keeps its size on the map at x. Example: x of 50 with
 		// a local scale of 2 gives a holder scale of 25.
 		x = x / gameObject.transform.localScale.x;
-		holder.gameObject.transform.localScale = new Vector3 (x, x, x);
+		holder.transform.localScale = new Vector3 (x, x, x);
 		// Guards against a second enable wrapping the marker again and dividing x again.
 		fixedMap = true;
 	}
